@@ -36,7 +36,7 @@ public class GameUIController : MonoBehaviour
 	private void Awake()
 	{
 		// Registered in Awake so other objects can resolve it in their Start.
-		PersistentPool.Register(this);
+		PersistentPool.Register<GameUIController>(this);
 	}
 
 	private void Validate()

@@ -20,7 +20,7 @@ public class Timer : MonoBehaviour
 
 	private void Awake()
 	{
-		PersistentPool.Register(this);
+		PersistentPool.Register<Timer>(this);
 	}
 
 	private void Start()
