@@ -51,6 +51,7 @@ public class GameUIController : MonoBehaviour
 	public void LoadLevelSelector()
 	{
 		PersistentPool.Resolve<AudioController>().PlayClick();
+		Time.timeScale = 1;
 		SceneController.LoadLevelSelector();
 	}
 
