@@ -20,11 +20,12 @@ public class DailyBonus : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 		// Compares local calendar days as yyyyMMdd, so the bonus is given at most once per local
-		// day and the day is stored at once.
+		// day. The stars are saved after the counter's animation, which shows the saved total plus
+		// the stars added so far, and the day with them.
 		if(PlayerPrefs.GetString("LastBonus") != DateTime.Now.ToString("yyyyMMdd"))
 		{
 			m_Panel.SetActive(true);
-			StartCoroutine(m_StarCounter.AddStars(m_StarsToAdd, m_AddStarAnimationLength));
+			yield return StartCoroutine(m_StarCounter.AddStars(m_StarsToAdd, m_AddStarAnimationLength));
 			PersistentPool.Resolve<ProgressController>().AddPlayerStars(m_StarsToAdd);
 			PlayerPrefs.SetString("LastBonus", DateTime.Now.ToString("yyyyMMdd"));
 		}
