@@ -156,8 +156,6 @@ namespace UnityEngine
             set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
         }
 
-        public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
-
         public void LookAt(Transform target)
         {
             rotation = Quaternion.FromToRotation(new Vector3(0, 0, 1), target.position - position);
