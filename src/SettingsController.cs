@@ -55,12 +55,13 @@ public class SettingsController : MonoBehaviour
         else
         {
             m_Loaded = true;
-            // A saved config without ANTIALIASING was chosen after Evaluate lowered the quality
-            // level, so the same drop is repeated on each start.
-            if ((m_Config & ConfigFlags.ANTIALIASING) == 0)
+            // A saved config with ANTIALIASING was measured while Evaluate had raised the quality
+            // level, so the same raise is repeated on each start. Without it, Evaluate had lowered
+            // the level back.
+            if ((m_Config & ConfigFlags.ANTIALIASING) != 0)
             {
-                Debug.Log("Decreasing quality level");
-                QualitySettings.DecreaseLevel(true);
+                Debug.Log("Increasing quality level");
+                QualitySettings.IncreaseLevel(true);
             }
         }
     }

@@ -16,6 +16,7 @@ public class Jobs
         Assert.Contains("ConfigMessage", filling);
         Assert.Contains("PerformanceConfig=15", Prefs(data));
         Assert.Contains("  Play", Between(output, "wait 3"));
+        Assert.StartsWith("Increasing quality level\nquality level 4\n", Play(data, "wait 1"));
     }
 
     [Fact]

@@ -20,7 +20,7 @@ public class Rules
         Assert.Equal(3, Progress(data)[0]);
 
         string second = Play(data, "wait 4", "tap Play", "wait 0.1", "tap Level1", "wait 0.2");
-        Assert.Contains("Decreasing quality level\nquality level 2", second.Substring(0, second.IndexOf("> ")));
+        Assert.DoesNotContain("quality level", second);
         Assert.DoesNotContain("SOFT_PARTICLES", second);
         string menu = Between(second, "wait 4");
         Assert.Contains("Stars \"3\"", menu);
