@@ -21,6 +21,14 @@ public class ProfilingCamera : MonoBehaviour
     }
 
     /// <summary>
+    /// Releases the target made in Start, which the engine does not free with the camera.
+    /// </summary>
+    void OnDestroy()
+    {
+        m_Camera.targetTexture.Release();
+    }
+
+    /// <summary>
     /// Switch off depth texture mode message, for soft particles test.
     /// </summary>
     private void TurnOffSoftParticles()

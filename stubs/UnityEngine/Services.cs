@@ -95,6 +95,9 @@ namespace UnityEngine
     public class RenderTexture : Object
     {
         public RenderTexture(int width, int height, int depth) { }
+
+        /// <summary>Frees the texture's GPU memory; nothing is drawn here, so there is none.</summary>
+        public void Release() { }
     }
 
     public class Camera : Behaviour
