@@ -18,11 +18,11 @@ public class Options : MonoBehaviour
 			SettingsController settingsController = PersistentPool.Resolve<SettingsController>();
 
 			// Each control panel follows its own flag bit.
-			bool isArrows = (settingsController.m_ControlConfig & ControlConfigFlags.BUTTONS) == 0 ? false : true;
+			bool isArrows = (settingsController.m_ControlConfig & ControlConfigFlags.BUTTONS) != 0;
 			PersistentPool.Resolve<GameUIController>().ToggleArrowControll(isArrows);
 			m_ArrowToggle.isOn = isArrows;
 
-			bool isTilt = (settingsController.m_ControlConfig & ControlConfigFlags.TILT) == 0 ? false : true;
+			bool isTilt = (settingsController.m_ControlConfig & ControlConfigFlags.TILT) != 0;
 			PersistentPool.Resolve<GameUIController>().ToggleTiltControll(isTilt);
 			m_TiltToggle.isOn = isTilt;
 		}
@@ -34,7 +34,7 @@ public class Options : MonoBehaviour
 
 		// Switching on replaces the whole config with this one mode and saves it; switching off
 		// only hides the panel and saves nothing.
-		if (state == true)
+		if (state)
 		{
 			PersistentPool.Resolve<SettingsController>().m_ControlConfig = ControlConfigFlags.TILT;
 			PersistentPool.Resolve<SettingsController>().Save();
@@ -45,7 +45,7 @@ public class Options : MonoBehaviour
 	{
 		PersistentPool.Resolve<GameUIController>().ToggleArrowControll(state);
 
-		if (state == true)
+		if (state)
 		{
 			PersistentPool.Resolve<SettingsController>().m_ControlConfig = ControlConfigFlags.BUTTONS;
 			PersistentPool.Resolve<SettingsController>().Save();
