@@ -20,7 +20,7 @@ public class TiltController : MonoBehaviour
 		// Takes the current device pose as neutral; the inverse rotation maps this gravity back to
 		// (0,0,-1), so x reads near zero at rest.
 		Quaternion rotate = Quaternion.FromToRotation(new Vector3(0, 0, -1), Input.acceleration);
-		Matrix4x4 m = Matrix4x4.TRS(Vector3.zero, rotate, new Vector3(1, 1, 1));
+		Matrix4x4 m = Matrix4x4.TRS(Vector3.zero, rotate, Vector3.one);
 		baseMatrix = m.inverse;
 	}
 
