@@ -16,7 +16,6 @@ public class Break : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		if (s_Active)
 		{
-			float throttle = Mathf.Lerp(CustomInput.GetAxis("Vertical"), -1, m_TorqueAcceleration * Time.deltaTime);
 			// While the button is held, the vertical axis is forced straight to -1 every frame,
 			// with no easing.
 			CustomInput.SetAxis("Vertical", -1);
